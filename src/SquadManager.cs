@@ -60,7 +60,7 @@ public class SquadManager : MonoBehaviour
 		{
 
 				//		If level 1;
-				if (levelToPlay == GameManager.Level.VV) {
+				if (levelToPlay == GameManager.Level.Bridge) {
 						if (SquadRoster.Contains (squadMemberTransform.gameObject)) {
 								// Removing each fallen member counts down the roster; an empty
 								// roster moves play on.

@@ -1,0 +1,124 @@
+// The scene table: for each scene name the code loads, a builder that makes the objects its
+// scripts look up or are linked to in the inspector. Art is blank placeholder sprites.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+	public static void Register()
+	{
+		Engine.Scenes["preload"] = Preload;
+		Engine.Scenes["Intro"] = Intro;
+		Engine.Scenes["LevelSelection"] = LevelSelection;
+		Engine.Scenes["LevelWin"] = () => LevelEndScreen(false);
+		Engine.Scenes["LevelLose"] = () => LevelEndScreen(true);
+	}
+
+	private static GameObject Obj(string name, GameObject parent = null, bool active = true)
+	{
+		return new GameObject(name, parent == null ? null : parent.transform, active);
+	}
+
+	private static Sprite Blank(string name)
+	{
+		return new Sprite { name = name };
+	}
+
+	private static Text Label(string name, GameObject parent, string text, bool active = true)
+	{
+		Text label = Obj(name, parent, active).AddComponent<Text>();
+		label.text = text;
+		return label;
+	}
+
+	private static Image Picture(string name, GameObject parent, string sprite, bool active = true)
+	{
+		Image image = Obj(name, parent, active).AddComponent<Image>();
+		image.sprite = Blank(sprite);
+		return image;
+	}
+
+	private static void Preload()
+	{
+		preload loader = Obj("Preload").AddComponent<preload>();
+		loader.bars = new SpriteRenderer[5];
+		for (int i = 0; i < 5; i++)
+		{
+			loader.bars[i] = Obj("Bar" + (i + 1), loader.gameObject).AddComponent<SpriteRenderer>();
+			loader.bars[i].enabled = false;
+		}
+	}
+
+	private static void Intro()
+	{
+		Obj("IntroScreen").AddComponent<IntroScreen>();
+		Label("BtnPlay", Obj("Canvas"), "Play");
+	}
+
+	private static GameObject MissionButton(GameObject panel, int mission)
+	{
+		GameObject button = Obj("BtnLevel" + mission, panel);
+		button.AddComponent<CanvasGroup>().alpha = mission == 1 ? 1.0f : 0.5f;
+		Label("TxtMission", button, "Mission " + mission);
+		for (int i = 1; i <= 3; i++)
+		{
+			Picture("Medal" + i, button, "Medal_Empty").tag = "Medal";
+		}
+		return button;
+	}
+
+	private static void LevelSelection()
+	{
+		GameObject canvas = Obj("Canvas");
+		LevelManager manager = Obj("LevelManager").AddComponent<LevelManager>();
+		manager.Sprite_Medal_Won_LevelSelection = Blank("Medal_Won");
+		manager.LevelSelectionPanel = Obj("LevelSelectionPanel", canvas);
+		manager.BtnLevel1 = MissionButton(manager.LevelSelectionPanel, 1);
+		manager.BtnLevel2 = MissionButton(manager.LevelSelectionPanel, 2);
+		manager.BtnLevel3 = MissionButton(manager.LevelSelectionPanel, 3);
+		manager.Image_Level2Lock = Picture("Image_Level2Lock", manager.BtnLevel2, "Lock");
+		manager.Image_Level3Lock = Picture("Image_Level3Lock", manager.BtnLevel3, "Lock");
+		manager.DebriefPanel = Obj("DebriefPanel", canvas, false);
+		Label("TxtMission1", manager.DebriefPanel, "Mission 1, the Bridge: take down the three squads.", false);
+		Label("TxtMission2", manager.DebriefPanel, "Mission 2, NH1: save the convoy from the rocket soldier.", false);
+		Label("TxtMission3", manager.DebriefPanel, "Mission 3, Tiger Hill: clear the bunkers.", false);
+		manager.NotEnoughMedalsPanel = Label("NotEnoughMedalsPanel", canvas, "Not enough medals", false).gameObject;
+		manager.HelpPanel = Label("HelpPanel", canvas, "Help", false).gameObject;
+		manager.PlayerImage = Picture("PlayerImage", canvas, "Player").gameObject;
+		Settings settings = Obj("Settings", canvas).AddComponent<Settings>();
+		settings.LevelSelectionPanel = manager.LevelSelectionPanel;
+		settings.ControlsPanel = Label("ControlsPanel", canvas, "Controls", false).gameObject;
+		Obj("SceneLoader").AddComponent<SceneLoader>();
+		Obj("LoadURL").AddComponent<LoadURL>();
+	}
+
+	private static void LevelEndScreen(bool lost)
+	{
+		GameObject canvas = Obj("Canvas");
+		LevelEnd end = Obj("LevelEnd").AddComponent<LevelEnd>();
+		end.Sprite_Level1_BG = Blank("Bridge_BG");
+		end.Sprite_Level2_BG = Blank("NH1_BG");
+		end.Sprite_Level3_BG = Blank("TigerHill_BG");
+		end.Sprite_Medal_Won_LevelWin = Blank("Medal_Won");
+		end.ButtonsAndMedalsPanel = Obj("ButtonsAndMedalsPanel", canvas);
+		end.ButtonPanel = Picture("ButtonPanel", end.ButtonsAndMedalsPanel, "Blank_BG").gameObject;
+		end.MedalTable = new System.Collections.Generic.List<GameObject>();
+		for (int i = 1; i <= 3; i++)
+		{
+			end.MedalTable.Add(Picture("Medal" + i, end.ButtonsAndMedalsPanel, "Medal_Empty").gameObject);
+		}
+		end.BtnNextMission = Label("BtnNextMission", end.ButtonPanel, "Next Mission", !lost).gameObject;
+		end.BtnContinue = Label("BtnContinue", end.ButtonPanel, "Continue", false).gameObject;
+		Label("BtnReplay", end.ButtonPanel, "Replay");
+		Label("BtnMissionSelect", end.ButtonPanel, "Mission Select");
+		end.BtnMiroNix = Label("BtnMiroNix", canvas, "MiroNix").gameObject;
+		end.VictoryPanel = Label("VictoryPanel", canvas, "Victory! Operation complete.", false).gameObject;
+		end.PlayerCharacter = Picture("PlayerCharacter", canvas, "Player").gameObject;
+		end.FinalScreen = Label("FinalScreen", canvas, "Thanks for playing", false).gameObject;
+		if (lost)
+		{
+			end.TxtDefeatReason = Label("TxtDefeatReason", canvas, "");
+		}
+		Obj("SceneLoader").AddComponent<SceneLoader>();
+	}
+}
