@@ -55,13 +55,33 @@ public static class Program
 					Show(obj, "");
 				}
 				break;
+			case "fire":
+				Fire(argument);
+				break;
 			case "":
 				break;
 			default:
-				Console.WriteLine("Commands: wait S, click Type.Method [arg], key KEY, load SCENE, show");
+				Console.WriteLine("Commands: wait S, click Type.Method [arg], key KEY, fire [NAME], load SCENE, show");
 				break;
 		}
 		Engine.Frame(FrameTime);
+	}
+
+	// The player's shot: the weapon turns toward the named object, or fires where it points.
+	private static void Fire(string target)
+	{
+		WeaponBehavior weapon = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<WeaponBehavior>()).FirstOrDefault(w => w != null);
+		GameObject aim = target == null ? null : GameObject.Find(target);
+		if (weapon == null || (target != null && aim == null))
+		{
+			Console.WriteLine(weapon == null ? "No weapon in hand" : "No active " + target + " in the scene");
+			return;
+		}
+		if (aim != null)
+		{
+			weapon.transform.LookAt(aim.transform);
+		}
+		Engine.Send(weapon, "Fire");
 	}
 
 	// As a UI button's OnClick: the public method on the scene's active component of that type.

@@ -1,5 +1,6 @@
 // The scene table: for each scene name the code loads, a builder that makes the objects its
 // scripts look up or are linked to in the inspector. Art is blank placeholder sprites.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,6 +13,10 @@ public static class Scenes
 		Engine.Scenes["LevelSelection"] = LevelSelection;
 		Engine.Scenes["LevelWin"] = () => LevelEndScreen(false);
 		Engine.Scenes["LevelLose"] = () => LevelEndScreen(true);
+		Engine.Scenes["Level_1"] = Level1;
+		// Older names of the code for the first mission and the mission selection.
+		Engine.Scenes["Main"] = Level1;
+		Engine.Scenes["LevelSelectScreen"] = LevelSelection;
 	}
 
 	private static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -102,7 +107,7 @@ public static class Scenes
 		end.Sprite_Medal_Won_LevelWin = Blank("Medal_Won");
 		end.ButtonsAndMedalsPanel = Obj("ButtonsAndMedalsPanel", canvas);
 		end.ButtonPanel = Picture("ButtonPanel", end.ButtonsAndMedalsPanel, "Blank_BG").gameObject;
-		end.MedalTable = new System.Collections.Generic.List<GameObject>();
+		end.MedalTable = new List<GameObject>();
 		for (int i = 1; i <= 3; i++)
 		{
 			end.MedalTable.Add(Picture("Medal" + i, end.ButtonsAndMedalsPanel, "Medal_Empty").gameObject);
@@ -120,5 +125,90 @@ public static class Scenes
 			end.TxtDefeatReason = Label("TxtDefeatReason", canvas, "");
 		}
 		Obj("SceneLoader").AddComponent<SceneLoader>();
+	}
+
+	// What every mission scene has: the GameManager, linked to the player, the weapon and the panels.
+	private static GameManager Mission(GameManager.Level level, float enemies)
+	{
+		GameManager manager = Obj("GameManager").AddComponent<GameManager>();
+		manager.gameObject.AddComponent<AudioSource>();
+		manager.LevelToPlay = level;
+		manager.NumberOfEnemies = enemies;
+		GameObject player = Obj("Player");
+		player.layer = 11;
+		player.tag = "Player";
+		manager.Player = player.AddComponent<FPSPlayer>();
+		player.AddComponent<Ironsights>();
+		player.AddComponent<FPSRigidBodyWalker>();
+		player.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+		GameObject lean = Obj("LeanCollider", player);
+		lean.layer = 11;
+		lean.transform.localPosition = new Vector3(0.8f, 0, 0);
+		lean.AddComponent<LeanColliderDamage>().FPSPlayerComponent = manager.Player;
+		lean.AddComponent<BoxCollider>().size = new Vector3(0.5f, 2, 0.5f);
+		manager.FPSPlayerWeapon = Obj("Weapon", player);
+		manager.FPSPlayerWeapon.transform.localPosition = new Vector3(0, 0.5f, 0);
+		manager.Weapon = manager.FPSPlayerWeapon.AddComponent<WeaponBehavior>();
+
+		GameObject canvas = Obj("Canvas");
+		manager.MainPanel = Picture("MainPanel", canvas, "MainPanel").gameObject;
+		manager.Sprite_Pause = Picture("Sprite_Pause", canvas, "Pause").gameObject;
+		manager.PausePanel = Obj("PausePanel", canvas, false);
+		manager.BtnResume = Label("BtnResume", manager.PausePanel, "Resume").gameObject;
+		manager.BtnRestartMission = Label("BtnRestartMission", manager.PausePanel, "Restart Mission").gameObject;
+		manager.BtnMissionSelect = Label("BtnMissionSelect", manager.PausePanel, "Mission Select").gameObject;
+		manager.BtnHelp = Label("BtnHelp", manager.PausePanel, "Help").gameObject;
+		manager.HelpPanel = Label("HelpPanel", manager.PausePanel, "Help: aim and fire, Escape pauses.", false).gameObject;
+		manager.DebriefPanel = Label("DebriefPanel", canvas, "Mission debrief", false).gameObject;
+		manager.FirstTimeHelpPanel = Label("FirstTimeHelpPanel", canvas, "How to play: aim and fire.", false).gameObject;
+		manager.OutcomeText = Label("OutcomeText", canvas, "");
+		manager.Level1Timer = Obj("Level1Timer", canvas).AddComponent<Slider>();
+		manager.TimeAmount = 300.0f;
+		manager.Squads = new List<SquadManager>();
+		return manager;
+	}
+
+	// A soldier of the kit: AI, CharacterDamage, a box collider on layer 13, tag Flesh.
+	private static GameObject Soldier(string name, GameObject parent, Vector3 position, bool active = true)
+	{
+		GameObject soldier = Obj(name, parent, active);
+		soldier.transform.position = position;
+		soldier.layer = 13;
+		soldier.tag = "Flesh";
+		soldier.AddComponent<AI>().attackRange = 30.0f;
+		soldier.AddComponent<CharacterDamage>();
+		soldier.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+		return soldier;
+	}
+
+	private static SquadManager Squad(GameManager manager, string name, SquadManager.Squad number)
+	{
+		SquadManager squad = Obj(name).AddComponent<SquadManager>();
+		squad.SquadNumber = number;
+		squad.GameManager = manager;
+		squad.SquadRoster = new List<GameObject>();
+		manager.Squads.Add(squad);
+		return squad;
+	}
+
+	private static void Level1()
+	{
+		GameManager manager = Mission(GameManager.Level.Bridge, 6);
+		for (int i = 1; i <= 3; i++)
+		{
+			SquadManager squad = Squad(manager, "Squad_" + i, (SquadManager.Squad)i);
+			squad.ChargingSquad = i == 3;
+			for (int j = 1; j <= 2; j++)
+			{
+				GameObject soldier = Soldier("Soldier_" + i + "_" + j, squad.gameObject, new Vector3(j * 8 - 12, 0, 40 + i * 15), i == 1);
+				soldier.GetComponent<AI>().enabled = i != 2;
+				if (i == 3)
+				{
+					soldier.GetComponent<AI>().Destination = Obj("Destination_3_" + j);
+					soldier.GetComponent<AI>().Destination.transform.position = new Vector3(j * 8 - 12, 0, 65);
+				}
+				squad.SquadRoster.Add(soldier);
+			}
+		}
 	}
 }

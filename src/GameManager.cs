@@ -141,6 +141,8 @@ public class GameManager : MonoBehaviour
     void Start()
     {
         Screen.fullScreen = false;
+        // timeScale outlives scene loads, so a level replayed or left from the pause screen starts unfrozen.
+        Time.timeScale = 1;
 
         // An unset key reads as 0, so a new player gets the help panel two seconds in.
         if (PlayerPrefs.GetInt("FirstTime") == 0)

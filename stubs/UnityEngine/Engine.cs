@@ -27,13 +27,20 @@ namespace UnityEngine
 			Application.loadedLevelName = name;
 			Scenes[name]();
 			Console.WriteLine("Loaded scene " + name);
+			StartScripts();
+		}
+
+		// Awake when an object is first active, Start once before its first Update.
+		private static void StartScripts()
+		{
+			Each("Awake", false, b => b.Awoken = true, b => !b.Awoken);
+			Each("Start", true, b => b.Started = true, b => !b.Started);
 		}
 
 		public static void Frame(float seconds)
 		{
 			Time.deltaTime = seconds * Time.timeScale;
-			Each("Awake", false, b => b.Awoken = true, b => !b.Awoken);
-			Each("Start", true, b => b.Started = true, b => !b.Started);
+			StartScripts();
 			for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime && Time.timeScale > 0; fixedTime -= Time.fixedDeltaTime)
 			{
 				float frameDelta = Time.deltaTime;
