@@ -1,6 +1,7 @@
 // The scene table: for each scene name the code loads, a builder that makes the objects its
 // scripts look up or are linked to in the inspector. Art is blank placeholder sprites.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,6 +18,9 @@ public static class Scenes
 		// Older names of the code for the first mission and the mission selection.
 		Engine.Scenes["Main"] = Level1;
 		Engine.Scenes["LevelSelectScreen"] = LevelSelection;
+		Engine.Scenes["Level_2"] = Level2;
+		Engine.Scenes["Level_NH1"] = Level2;
+		Engine.Scenes["LoseScreen"] = () => LevelEndScreen(true);
 	}
 
 	private static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -140,14 +144,14 @@ public static class Scenes
 		manager.Player = player.AddComponent<FPSPlayer>();
 		player.AddComponent<Ironsights>();
 		player.AddComponent<FPSRigidBodyWalker>();
-		player.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+		player.AddComponent<BoxCollider>().size = new Vector3(1, 4, 1);
 		GameObject lean = Obj("LeanCollider", player);
 		lean.layer = 11;
 		lean.transform.localPosition = new Vector3(0.8f, 0, 0);
 		lean.AddComponent<LeanColliderDamage>().FPSPlayerComponent = manager.Player;
 		lean.AddComponent<BoxCollider>().size = new Vector3(0.5f, 2, 0.5f);
 		manager.FPSPlayerWeapon = Obj("Weapon", player);
-		manager.FPSPlayerWeapon.transform.localPosition = new Vector3(0, 0.5f, 0);
+		manager.FPSPlayerWeapon.transform.localPosition = new Vector3(0, 1.6f, 0);
 		manager.Weapon = manager.FPSPlayerWeapon.AddComponent<WeaponBehavior>();
 
 		GameObject canvas = Obj("Canvas");
@@ -177,7 +181,9 @@ public static class Scenes
 		soldier.tag = "Flesh";
 		soldier.AddComponent<AI>().attackRange = 30.0f;
 		soldier.AddComponent<CharacterDamage>();
-		soldier.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+		BoxCollider box = soldier.AddComponent<BoxCollider>();
+		box.center = new Vector3(0, 1, 0);
+		box.size = new Vector3(1, 2, 1);
 		return soldier;
 	}
 
@@ -210,5 +216,98 @@ public static class Scenes
 				squad.SquadRoster.Add(soldier);
 			}
 		}
+	}
+
+	// A soldier run by NPCController, with its eye at eye height.
+	private static NPCController Fighter(string name, NPCType type, Vector3 position, GameManager manager)
+	{
+		NPCController npc = Soldier(name, null, position).AddComponent<NPCController>();
+		npc.Type = type;
+		npc.gameObject.AddComponent<NPCAttack>().inaccuracy = 0.1f;
+		npc.gameObject.AddComponent<Animator>();
+		npc.gameObject.AddComponent<AudioSource>();
+		npc.EnemyEye = Obj("EnemyEye", npc.gameObject).transform;
+		npc.EnemyEye.localPosition = new Vector3(0, 1.6f, 0);
+		npc.VisionDepth = 100.0f;
+		npc.DamageOnNPC = 10.0f;
+		npc.DamageOnPlayer = 5.0f;
+		npc.Bullets = 5;
+		npc.ReloadTime = 1.0f;
+		npc.PlayerAsTarget = manager.Player.gameObject;
+		npc.TargetTable = new List<NPCController>();
+		return npc;
+	}
+
+	private static void Level2()
+	{
+		GameManager manager = Mission(GameManager.Level.NH1, 3);
+		manager.Truck = new List<ArmyTruck>();
+		manager.Explosion = new List<GameObject>();
+		for (int i = 0; i < 3; i++)
+		{
+			ArmyTruck truck = Obj("Truck_" + (i + 1)).AddComponent<ArmyTruck>();
+			truck.tag = "ArmyTruck";
+			truck.transform.position = new Vector3(30, 1, 20 + i * 10);
+			truck.gameObject.AddComponent<BoxCollider>().size = new Vector3(2.5f, 2, 5);
+			truck.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+			truck.StopTruck = i > 0;
+			manager.Truck.Add(truck);
+			manager.Explosion.Add(Obj("Explosion_" + (i + 1), null, false));
+		}
+		GameTimer timer = Obj("GameTimer").AddComponent<GameTimer>();
+		timer.TimeForTruckSpawn = 5.0f;
+		timer.GameManager = manager;
+		InvisibleWall wall = Obj("InvisibleWall").AddComponent<InvisibleWall>();
+		wall.tag = "InvisibleWall_1";
+		wall.GameManager = manager;
+		wall.transform.position = new Vector3(30, 1, 0);
+		BoxCollider wallBox = wall.gameObject.AddComponent<BoxCollider>();
+		wallBox.isTrigger = true;
+		wallBox.size = new Vector3(6, 4, 1);
+
+		Warhead warhead = Obj("Warhead", null, false).AddComponent<Warhead>();
+		warhead.WarheadVelocity = 2000.0f;
+		warhead.gameObject.AddComponent<Rigidbody>();
+		warhead.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
+		warhead.WarheadBody = Obj("WarheadBody", warhead.gameObject);
+		warhead.WarheadBody.AddComponent<Renderer>();
+		warhead.SmokeTrail = Obj("SmokeTrail", warhead.gameObject);
+
+		NPCController rocketMan = Fighter("RocketSoldier", NPCType.RocketMan, new Vector3(40, 0, 0), manager);
+		rocketMan.gameObject.AddComponent<NavMeshAgent>();
+		AI rocketAI = rocketMan.GetComponent<AI>();
+		rocketAI.IsRPGMan = true;
+		rocketAI.objectWithAnims = Obj("RocketSoldierModel", rocketMan.gameObject);
+		rocketAI.objectWithAnims.AddComponent<Animation>();
+		RPGBehavior launcher = rocketMan.gameObject.AddComponent<RPGBehavior>();
+		launcher.LauncherPosition = Obj("LauncherPosition", rocketMan.gameObject).transform;
+		launcher.LauncherPosition.localPosition = new Vector3(-2, 1.5f, 0);
+		launcher.LauncherPosition.rotation = Quaternion.LookRotation(new Vector3(-1, 0, 0));
+		launcher.PfWarhead = warhead.gameObject;
+		launcher.GameManager = manager;
+		manager.RPGMen = new List<GameObject> { rocketMan.gameObject };
+
+		GameManager_Level_2 level = Obj("GameManager_Level_2").AddComponent<GameManager_Level_2>();
+		level.RPGMoveToLocation = Obj("RPGMoveToLocation");
+		level.RPGMoveToLocation.transform.position = new Vector3(45, 0, 5);
+		level.SupportSoldierTable = new List<NPCController>();
+		level.TerroristSoldierTable = new List<NPCController>();
+		for (int i = 0; i < 2; i++)
+		{
+			level.SupportSoldierTable.Add(Fighter("Support_" + (i + 1), NPCType.CoverForSniper, new Vector3(-20 + i * 4, 0, 30), manager));
+			level.TerroristSoldierTable.Add(Fighter("Terrorist_" + (i + 1), NPCType.TerroristAssault, new Vector3(-20 + i * 4, 0, 60), manager));
+		}
+		foreach (NPCController support in level.SupportSoldierTable)
+		{
+			support.TargetTable.AddRange(level.TerroristSoldierTable);
+		}
+		foreach (NPCController terrorist in level.TerroristSoldierTable)
+		{
+			terrorist.TargetTable.AddRange(level.SupportSoldierTable);
+		}
+
+		SquadManager squad = Squad(manager, "EnemySquad", SquadManager.Squad.One);
+		squad.SquadRoster.Add(rocketMan.gameObject);
+		squad.SquadRoster.AddRange(level.TerroristSoldierTable.Select(t => t.gameObject));
 	}
 }

@@ -39,6 +39,7 @@ namespace UnityEngine
 
 		public static void Frame(float seconds)
 		{
+			Time.frameCount++;
 			Time.deltaTime = seconds * Time.timeScale;
 			StartScripts();
 			for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime && Time.timeScale > 0; fixedTime -= Time.fixedDeltaTime)
@@ -128,6 +129,7 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
 		public static float time;
+		public static int frameCount;
 	}
 
 	public enum KeyCode

@@ -46,7 +46,7 @@ namespace UnityEngine
 			}
 			foreach (Routine routine in Routines.ToArray())
 			{
-				if (Time.time >= routine.WakeAt && Routines.Contains(routine))
+				if (Time.frameCount > routine.Frame && Time.time >= routine.WakeAt && Routines.Contains(routine))
 				{
 					routine.Step(this);
 				}
@@ -69,8 +69,9 @@ namespace UnityEngine
 		public string Method;
 		public float WakeAt;
 		public float Rate;
+		public int Frame;
 
-		// Runs the coroutine to its next yield; WaitForSeconds counts scaled time.
+		// Runs the coroutine to its next yield; it goes on in a later frame, after WaitForSeconds of scaled time.
 		public void Step(MonoBehaviour owner)
 		{
 			bool more;
@@ -90,6 +91,7 @@ namespace UnityEngine
 			}
 			WaitForSeconds wait = Body.Current as WaitForSeconds;
 			WakeAt = wait == null ? 0 : Time.time + wait.Seconds;
+			Frame = Time.frameCount;
 		}
 	}
 

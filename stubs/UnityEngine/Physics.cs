@@ -138,7 +138,7 @@ namespace UnityEngine
 				if (!boxes.Contains(contact.Item1) || !boxes.Contains(contact.Item2) || !Overlap(contact.Item1, contact.Item2))
 				{
 					Contacts.Remove(contact);
-					if (boxes.Contains(contact.Item1) && boxes.Contains(contact.Item2))
+					if ((contact.Item1.isTrigger || contact.Item2.isTrigger) && boxes.Contains(contact.Item1) && boxes.Contains(contact.Item2))
 					{
 						Tell(contact.Item1, contact.Item2, "OnTriggerExit");
 					}
