@@ -21,6 +21,11 @@ public static class Scenes
 		Engine.Scenes["Level_2"] = Level2;
 		Engine.Scenes["Level_NH1"] = Level2;
 		Engine.Scenes["LoseScreen"] = () => LevelEndScreen(true);
+		Engine.Scenes["Level_3.1"] = () => Level3(1);
+		Engine.Scenes["Level_3.2"] = () => Level3(2);
+		Engine.Scenes["Level_3.3"] = () => Level3(3);
+		Engine.Scenes["Level_TigerHill"] = () => Level3(1);
+		Engine.Scenes["EnemyRunTest"] = EnemyRun;
 	}
 
 	private static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -223,7 +228,7 @@ public static class Scenes
 	{
 		NPCController npc = Soldier(name, null, position).AddComponent<NPCController>();
 		npc.Type = type;
-		npc.gameObject.AddComponent<NPCAttack>().inaccuracy = 0.1f;
+		npc.gameObject.AddComponent<NPCAttack>();
 		npc.gameObject.AddComponent<Animator>();
 		npc.gameObject.AddComponent<AudioSource>();
 		npc.EnemyEye = Obj("EnemyEye", npc.gameObject).transform;
@@ -309,5 +314,55 @@ public static class Scenes
 		SquadManager squad = Squad(manager, "EnemySquad", SquadManager.Squad.One);
 		squad.SquadRoster.Add(rocketMan.gameObject);
 		squad.SquadRoster.AddRange(level.TerroristSoldierTable.Select(t => t.gameObject));
+	}
+
+	// A Tiger Hill part: terrorists firing at the player from the start, a support soldier and the
+	// loading screen that leads to the next part.
+	private static void Level3(int part)
+	{
+		GameManager manager = Mission(GameManager.Level.TigerHill, 2);
+		manager.TigerHillPartNumber = part;
+		LoadingScreen loading = Obj("LoadingScreen").AddComponent<LoadingScreen>();
+		loading.LoadingCanvas = Obj("LoadingCanvas", null, false).AddComponent<Canvas>();
+		loading.PlayerWeapons = manager.FPSPlayerWeapon;
+		manager.LoadingScreen = loading.gameObject;
+
+		GameManager_Level_3 level = Obj("GameManager_Level_3").AddComponent<GameManager_Level_3>();
+		level.PlayerCamera = new[] { Obj("PlayerCamera_1") };
+		level.PlayerEffects = new[] { Obj("PlayerEffects_1") };
+		level.PlayerFPS = new[] { Obj("PlayerFPS_1") };
+		level.PlayerWeapons = new[] { Obj("PlayerWeapons_1") };
+		level.PlayerPositions = new[] { Obj("PlayerPosition_1") };
+		level.DummySoldier = Obj("DummySoldier", null, false);
+		level.TerroristSoldierTable = new List<NPCController>();
+		SquadManager squad = Squad(manager, "EnemySquad", SquadManager.Squad.One);
+		Vector3[] positions = { new Vector3(0, 0, 25), new Vector3(20, 0, 0) };
+		for (int i = 0; i < 2; i++)
+		{
+			NPCController terrorist = Fighter("Terrorist_" + (i + 1), NPCType.TerroristAssault, positions[i], manager);
+			terrorist.IsLevel3 = true;
+			terrorist.ShootPlayerRightAway = true;
+			terrorist.GameManager = level;
+			level.TerroristSoldierTable.Add(terrorist);
+			squad.SquadRoster.Add(terrorist.gameObject);
+		}
+		level.TerroristSoldierTable[1].gameObject.AddComponent<NavMeshAgent>();
+		level.TerroristSoldierTable[1].LocationToMoveToInSecondBunker = new Vector3(15, 0, 5);
+
+		NPCController support = Fighter("Support", NPCType.CoverForSniper, new Vector3(-10, 0, 5), manager);
+		support.IsLevel3 = true;
+		support.ShootNPCRightAway = true;
+		support.GameManager = level;
+		support.TargetTable.AddRange(level.TerroristSoldierTable);
+		level.SupportSoldierTable = new List<NPCController> { support };
+	}
+
+	private static void EnemyRun()
+	{
+		EnemyRunTest test = Obj("Enemy").AddComponent<EnemyRunTest>();
+		test.gameObject.AddComponent<NavMeshAgent>();
+		test.Enemy = test.gameObject;
+		test.Destination = Obj("Destination");
+		test.Destination.transform.position = new Vector3(0, 0, 10);
 	}
 }
