@@ -70,7 +70,7 @@ public static class Program
 	// The player's shot: the weapon turns toward the named object, or fires where it points.
 	private static void Fire(string target)
 	{
-		WeaponBehavior weapon = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<WeaponBehavior>()).FirstOrDefault(w => w != null);
+		MonoBehaviour weapon = Active("WeaponBehavior");
 		GameObject aim = target == null ? null : GameObject.Find(target);
 		if (weapon == null || (target != null && aim == null))
 		{
@@ -88,7 +88,7 @@ public static class Program
 	private static void Click(string target, string argument)
 	{
 		string[] parts = target.Split('.');
-		MonoBehaviour behaviour = Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).FirstOrDefault(c => c.GetType().Name == parts[0]);
+		MonoBehaviour behaviour = Active(parts[0]);
 		int number;
 		if (behaviour == null)
 		{
@@ -102,6 +102,11 @@ public static class Program
 		{
 			Engine.Send(behaviour, parts[1], int.TryParse(argument, out number) ? (object)number : argument);
 		}
+	}
+
+	private static MonoBehaviour Active(string type)
+	{
+		return Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).FirstOrDefault(c => c.GetType().Name == type);
 	}
 
 	// The stand-in for the screen: each active object, the text of its Text and the sprite of its Image.

@@ -106,7 +106,7 @@ public class GameManager_Level_2 : MonoBehaviour
             TerroristSoldierNames.Add(terroristsoldier.name);
         }
 
-        // Both sides take their orders here; the support soldiers' wait for the first shot.
+        // Both sides take their orders here; the support soldiers wait for the first shot.
         ChangeAfterFirstShot = true;
         AttackSupportSoldiers = true;
         CommandToAttackSupportGiven = true;

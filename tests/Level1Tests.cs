@@ -5,13 +5,6 @@ using Xunit;
 
 public class Level1Tests : SceneTest
 {
-	private void StartBridge()
-	{
-		PlayerPrefs.SetInt("FirstTime", 1);
-		GameManager.LoadMissionFromLevelEnd = false;
-		Run("load Level_1");
-	}
-
 	private static bool Paused()
 	{
 		return Time.timeScale == 0 && Obj("PausePanel").activeSelf && !Obj("Weapon").activeSelf;
@@ -60,7 +53,7 @@ public class Level1Tests : SceneTest
 	[Fact]
 	public void EscapePausesAndTheScreenSwapsHelpResumesReplaysAndLeaves()
 	{
-		StartBridge();
+		StartMission("Level_1");
 		Screen.showCursor = false;
 		Run("key Escape");
 		Assert.True(Paused());
@@ -100,7 +93,7 @@ public class Level1Tests : SceneTest
 	[InlineData(5, 1)]
 	public void TheBridgeIsTakenSquadBySquadAndScoredInMedals(int misses, int medals)
 	{
-		StartBridge();
+		StartMission("Level_1");
 		for (int i = 0; i < misses; i++)
 		{
 			Run("fire");
@@ -127,7 +120,7 @@ public class Level1Tests : SceneTest
 
 		Run("click LevelEnd.OnBtnLevelSelectClicked", "click LevelManager.OnBtnMissionClicked 2");
 		Assert.True(Obj("TxtMission2").activeInHierarchy);
-		Assert.Equal(medals, Obj("BtnLevel1").transform.OfType<Transform>().Count(t => t.tag == "Medal" && t.GetComponent<Image>().sprite.name == "Medal_Won"));
+		Assert.Equal(medals, MedalsWon("BtnLevel1"));
 	}
 
 	[Fact]
@@ -149,7 +142,7 @@ public class Level1Tests : SceneTest
 	[Fact]
 	public void ReplayClearsTheFlagsAndTheOlderSceneNamesLoad()
 	{
-		StartBridge();
+		StartMission("Level_1");
 		GameConstants.FirstShotFired = GameConstants.GameWon = GameConstants.BombPlanted = true;
 		GameConstants.TxtMessage = "Mission failed";
 		Run("click GameManager.Replay LevelSelection");
@@ -157,7 +150,7 @@ public class Level1Tests : SceneTest
 		Assert.Equal("", GameConstants.TxtMessage);
 		Assert.Equal("LevelSelection", Application.loadedLevelName);
 
-		StartBridge();
+		StartMission("Level_1");
 		Run("click GameManager.StartGame");
 		Assert.NotNull(GameObject.Find("Squad_1"));
 		Run("click GameManager.NewGame");

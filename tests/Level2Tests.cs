@@ -7,11 +7,9 @@ public class Level2Tests : SceneTest
 {
 	private void StartNH1()
 	{
-		PlayerPrefs.SetInt("FirstTime", 1);
-		GameManager.LoadMissionFromLevelEnd = false;
 		GameTimer.StartTruckTimer = false;
 		InvisibleWall.RPGManShot = false;
-		Run("load Level_2");
+		StartMission("Level_2");
 	}
 
 	private static float HitPoints(string soldier)

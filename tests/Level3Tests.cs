@@ -8,9 +8,7 @@ public class Level3Tests : SceneTest
 	// Starts a Tiger Hill part; without its support soldier, only the player's shots kill.
 	private void StartTigerHill(string part, bool withSupport = false)
 	{
-		PlayerPrefs.SetInt("FirstTime", 1);
-		GameManager.LoadMissionFromLevelEnd = false;
-		Run("load " + part);
+		StartMission(part);
 		Obj("Support").SetActive(withSupport);
 	}
 
@@ -59,7 +57,7 @@ public class Level3Tests : SceneTest
 		Run("click LevelEnd.OnBtnContinueClicked", "wait 4.1");
 		Assert.True(Obj("FinalScreen").activeSelf);
 		Run("click LevelEnd.OnBtnLevelSelectClicked");
-		Assert.Equal(2, Obj("BtnLevel3").transform.OfType<Transform>().Count(t => t.tag == "Medal" && t.GetComponent<Image>().sprite.name == "Medal_Won"));
+		Assert.Equal(2, MedalsWon("BtnLevel3"));
 	}
 
 	[Fact]

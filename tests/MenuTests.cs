@@ -5,11 +5,6 @@ using Xunit;
 
 public class MenuTests : SceneTest
 {
-	private static int MedalsWon(string button)
-	{
-		return Obj(button).transform.OfType<Transform>().Count(t => t.tag == "Medal" && t.GetComponent<Image>().sprite.name == "Medal_Won");
-	}
-
 	[Fact]
 	public void PreloadLightsABarASecondThenLoadsIntro()
 	{

@@ -43,6 +43,20 @@ public abstract class SceneTest : IDisposable
 		}
 	}
 
+	// Loads a mission as a returning player who has seen the first-time help.
+	protected void StartMission(string scene)
+	{
+		PlayerPrefs.SetInt("FirstTime", 1);
+		GameManager.LoadMissionFromLevelEnd = false;
+		Run("load " + scene);
+	}
+
+	// The Medal-tagged children of a mission button that show a won medal.
+	protected static int MedalsWon(string button)
+	{
+		return Obj(button).transform.OfType<Transform>().Count(t => t.tag == "Medal" && t.GetComponent<UnityEngine.UI.Image>().sprite.name == "Medal_Won");
+	}
+
 	// Finds an object of the scene by name, active or not.
 	protected static GameObject Obj(string name)
 	{

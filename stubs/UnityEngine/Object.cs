@@ -47,9 +47,8 @@ namespace UnityEngine
 		// hierarchy point at the copy's own parts.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
 			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-			GameObject copy = source.Copy(null, copies);
+			GameObject copy = ((GameObject)original).Copy(null, copies);
 			foreach (Component component in copies.Values.OfType<Component>())
 			{
 				for (System.Type type = component.GetType(); type != typeof(Component); type = type.BaseType)
@@ -66,7 +65,7 @@ namespace UnityEngine
 			}
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return original is Component ? copies[original] : copy;
+			return copy;
 		}
 
 		// Takes effect at the end of the frame.
