@@ -52,7 +52,7 @@ namespace UnityEngine
 			}
 			Time.time += Time.deltaTime;
 			Each("Update", true, null, null);
-			foreach (MonoBehaviour behaviour in Behaviours())
+			foreach (MonoBehaviour behaviour in Active<MonoBehaviour>())
 			{
 				behaviour.RunRoutines();
 			}
@@ -79,14 +79,15 @@ namespace UnityEngine
 			}
 		}
 
-		private static List<MonoBehaviour> Behaviours()
+		// The components of that type on the scene's active objects.
+		internal static List<T> Active<T>()
 		{
-			return Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			return Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 		}
 
 		private static void Each(string message, bool enabledOnly, Action<MonoBehaviour> mark, Func<MonoBehaviour, bool> filter)
 		{
-			foreach (MonoBehaviour behaviour in Behaviours())
+			foreach (MonoBehaviour behaviour in Active<MonoBehaviour>())
 			{
 				if ((filter == null || filter(behaviour)) && (!enabledOnly || behaviour.enabled) && behaviour.gameObject.activeInHierarchy && !behaviour.IsDestroyed)
 				{

@@ -78,17 +78,12 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<Tuple<BoxCollider, BoxCollider>> Contacts = new HashSet<Tuple<BoxCollider, BoxCollider>>();
 
-		private static List<BoxCollider> Boxes()
-		{
-			return Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<BoxCollider>()).ToList();
-		}
-
 		// The nearest solid box the ray enters within maxDistance; a box the ray starts in is not hit.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
 			float nearest = maxDistance;
-			foreach (BoxCollider box in Boxes().Where(b => !b.isTrigger))
+			foreach (BoxCollider box in Engine.Active<BoxCollider>().Where(b => !b.isTrigger))
 			{
 				float enter = 0, exit = float.MaxValue;
 				float[] o = { origin.x, origin.y, origin.z }, d = { direction.x, direction.y, direction.z };
@@ -128,11 +123,11 @@ namespace UnityEngine
 		// One fixed step: bodies move by their velocity, then triggers and first touches are told.
 		internal static void Step()
 		{
-			foreach (Rigidbody body in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null && !r.isKinematic).ToList())
+			foreach (Rigidbody body in Engine.Active<Rigidbody>().Where(r => !r.isKinematic))
 			{
 				body.transform.position += body.velocity * Time.fixedDeltaTime;
 			}
-			List<BoxCollider> boxes = Boxes();
+			List<BoxCollider> boxes = Engine.Active<BoxCollider>();
 			foreach (Tuple<BoxCollider, BoxCollider> contact in Contacts.ToList())
 			{
 				if (!boxes.Contains(contact.Item1) || !boxes.Contains(contact.Item2) || !Overlap(contact.Item1, contact.Item2))
