@@ -1,12 +1,14 @@
 // The start: a console host that does Unity's part. It loads preload, then runs one typed
 // command a line, each followed by one frame.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
 public static class Program
 {
 	public const float FrameTime = 1.0f / 60.0f;
+	public const string Usage = "Commands: wait S, click Type.Method [arg], key KEY, fire [NAME], load SCENE, show";
 
 	public static void Main(string[] args)
 	{
@@ -16,7 +18,14 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			Command(line);
+			try
+			{
+				Command(line);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("Can't read \"" + line.Trim() + "\" (" + e.Message + ") " + Usage);
+			}
 		}
 	}
 
@@ -52,7 +61,7 @@ public static class Program
 			case "show":
 				foreach (GameObject obj in Engine.Objects.Where(o => o.transform.parent == null))
 				{
-					Show(obj, "");
+					Show(obj, "", !obj.name.EndsWith("Canvas"));
 				}
 				break;
 			case "fire":
@@ -61,7 +70,7 @@ public static class Program
 			case "":
 				break;
 			default:
-				Console.WriteLine("Commands: wait S, click Type.Method [arg], key KEY, fire [NAME], load SCENE, show");
+				Console.WriteLine(Usage);
 				break;
 		}
 		Engine.Frame(FrameTime);
@@ -94,6 +103,10 @@ public static class Program
 		{
 			Console.WriteLine("No active " + parts[0] + " in the scene");
 		}
+		else if (behaviour.GetType().GetMethod(parts[1]) == null)
+		{
+			Console.WriteLine("No public method " + parts[1] + " on " + parts[0]);
+		}
 		else if (argument == null)
 		{
 			Engine.Send(behaviour, parts[1]);
@@ -109,8 +122,9 @@ public static class Program
 		return Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).FirstOrDefault(c => c.GetType().Name == type);
 	}
 
-	// The stand-in for the screen: each active object, the text of its Text and the sprite of its Image.
-	private static void Show(GameObject obj, string indent)
+	// The stand-in for the screen: each active object, where it stands in the world (the UI under a
+	// Canvas aside), the player's hit points, the text of its Text and the sprite of its Image.
+	private static void Show(GameObject obj, string indent, bool world)
 	{
 		Renderer renderer = obj.GetComponent<Renderer>();
 		if (!obj.activeInHierarchy || (renderer != null && !renderer.enabled))
@@ -119,10 +133,11 @@ public static class Program
 		}
 		UnityEngine.UI.Text text = obj.GetComponent<UnityEngine.UI.Text>();
 		UnityEngine.UI.Image image = obj.GetComponent<UnityEngine.UI.Image>();
-		Console.WriteLine(indent + obj.name + (text == null ? "" : " \"" + text.text + "\"") + (image == null || !image.enabled || image.sprite == null ? "" : " [" + image.sprite.name + "]"));
+		FPSPlayer player = obj.GetComponent<FPSPlayer>();
+		Console.WriteLine(indent + obj.name + (world ? " " + obj.transform.position : "") + (player == null ? "" : " hitPoints " + player.hitPoints.ToString("F1", CultureInfo.InvariantCulture)) + (text == null ? "" : " \"" + text.text + "\"") + (image == null || !image.enabled || image.sprite == null ? "" : " [" + image.sprite.name + "]"));
 		foreach (Transform child in obj.transform)
 		{
-			Show(child.gameObject, indent + "  ");
+			Show(child.gameObject, indent + "  ", world);
 		}
 	}
 }
