@@ -119,7 +119,7 @@ public static class Program
 
 	private static MonoBehaviour Active(string type)
 	{
-		return Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).FirstOrDefault(c => c.GetType().Name == type);
+		return Engine.Active<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == type);
 	}
 
 	// The stand-in for the screen: each active object, where it stands in the world (the UI under a

@@ -80,7 +80,7 @@ namespace UnityEngine
 		}
 
 		// The components of that type on the scene's active objects.
-		internal static List<T> Active<T>()
+		public static List<T> Active<T>()
 		{
 			return Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 		}
