@@ -457,7 +457,7 @@ public class GameManager : MonoBehaviour
             BtnMissionSelect.SetActive(true);
             BtnHelp.SetActive(true);
 
-            pauseHelpPanelOn = true;
+            pauseHelpPanelOn = false;
         }
     }
 
@@ -490,6 +490,10 @@ public class GameManager : MonoBehaviour
         IsGamePaused = false;
         Time.timeScale = 1;
 
+        if (Sprite_Pause != null)
+        {
+            Sprite_Pause.SetActive(true);
+        }
         if (FPSPlayerWeapon != null)
         {
             FPSPlayerWeapon.SetActive(true);

@@ -20,7 +20,7 @@ public class GameManager_Level_3 : MonoBehaviour
 
     public static List<string> SupportSoldierNames;
     /// <summary>
-    /// Static, and Start leaves it alone, so the bunker index carries over when the scene reloads.
+    /// Static; Start sets it back to 0, so a replayed level begins at the first bunker.
     /// </summary>
     public static int CurrentBunker = 0;
     public static int PerBunkerTerroristHeadCount = 0;
@@ -42,6 +42,7 @@ public class GameManager_Level_3 : MonoBehaviour
         // Name lists are rebuilt on every start from the soldiers assigned at that moment.
         SupportSoldierNames = new List<string>();
         TerroristSoldierNames = new List<string>();
+        CurrentBunker = 0;
 
         foreach (NPCController supportsoldier in SupportSoldierTable)
         {

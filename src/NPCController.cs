@@ -77,6 +77,10 @@ public class NPCController : MonoBehaviour
 		public int Bullets = 10;
 		public float ReloadTime = 1.0f;
 		private int bulletsLeft;
+		// The coroutines last started, kept so that StopCoRoutines can stop them.
+		private IEnumerator shootPlayerRoutine;
+		private IEnumerator shootNPCRoutine;
+		private IEnumerator reloadRoutine;
 
 		private NavMeshAgent rpgManNavAgent;
 		private NavMeshAgent assaultNavAgent;
@@ -134,7 +138,7 @@ public class NPCController : MonoBehaviour
 						}
 						Shoot = true;
 						Duck = false;
-						StartCoroutine (ShootPlayer ());
+						StartCoroutine (shootPlayerRoutine = ShootPlayer ());
 				}
 
 
@@ -148,7 +152,7 @@ public class NPCController : MonoBehaviour
 								 
 								Shoot = true;
 								Duck = false;
-								StartCoroutine (ShootNPC ());
+								StartCoroutine (shootNPCRoutine = ShootNPC ());
 						}
 
 				}
@@ -184,11 +188,12 @@ public class NPCController : MonoBehaviour
 
 		/// <summary>
 		/// Keeps only targets whose names appear in the chosen level 2 name list and selects the
-		/// first active one; entries not in the list are removed.
+		/// first active one, else the first entry; entries not in the list are removed.
 		/// </summary>
 		public void RefreshTargets (bool lookInTerroristTable)
 		{
 				int count = 0;
+				currentTargetIndex = 0;
 
 				if (TargetTable.Count > 0) {
 
@@ -267,7 +272,7 @@ public class NPCController : MonoBehaviour
 								// Disabling the agent stops it from moving the soldier while it
 								// shoots.
 								assaultNavAgent.enabled = false;
-								StartCoroutine (ShootPlayer ());
+								StartCoroutine (shootPlayerRoutine = ShootPlayer ());
 								GameManager.TerroristSoldierTable [0].currentTarget = PlayerAsTarget;
 								StartCoroutine (GameManager.TerroristSoldierTable [0].ShootPlayer ());
 						}
@@ -291,7 +296,7 @@ public class NPCController : MonoBehaviour
 												currentTarget = hit.transform.gameObject;
 												targetNPCFound = true;
 												bulletsLeft = Bullets;
-												StartCoroutine (ShootNPC ());
+												StartCoroutine (shootNPCRoutine = ShootNPC ());
 
 										}
 								}
@@ -417,9 +422,9 @@ public class NPCController : MonoBehaviour
 								}
 
 						} else {
-								// Adds this NPC's eye height in world space to the target's y, so
-								// this aim point depends on where the shooter stands.
-								Vector3 combTargetPos = new Vector3 (currentTarget.transform.position.x + Random.Range (-inAccuracy, inAccuracy), currentTarget.transform.position.y + EnemyEye.transform.position.y + Random.Range (-inAccuracy, inAccuracy), currentTarget.transform.position.z + Random.Range (-inAccuracy, inAccuracy));
+								// Adds the height of this NPC's eye above its pivot to the target's
+								// y, so it aims at the target's eye level wherever it stands.
+								Vector3 combTargetPos = new Vector3 (currentTarget.transform.position.x + Random.Range (-inAccuracy, inAccuracy), currentTarget.transform.position.y + EnemyEye.transform.position.y - transform.position.y + Random.Range (-inAccuracy, inAccuracy), currentTarget.transform.position.z + Random.Range (-inAccuracy, inAccuracy));
 								Vector3 targetPosDirection = combTargetPos - EnemyEye.position;
 
 								Debug.DrawLine (EnemyEye.transform.position, combTargetPos, Color.green);
@@ -477,7 +482,7 @@ public class NPCController : MonoBehaviour
 
 						Vector3 targetPos;
 						if (ShouldRaiseEyeLevel) {
-								targetPos = new Vector3 (currentTarget.transform.position.x + Random.Range (-inAccuracy, inAccuracy), currentTarget.transform.position.y + EnemyEye.transform.position.y + Random.Range (-inAccuracy, inAccuracy), currentTarget.transform.position.z + Random.Range (-inAccuracy, inAccuracy));
+								targetPos = new Vector3 (currentTarget.transform.position.x + Random.Range (-inAccuracy, inAccuracy), currentTarget.transform.position.y + EnemyEye.transform.position.y - transform.position.y + Random.Range (-inAccuracy, inAccuracy), currentTarget.transform.position.z + Random.Range (-inAccuracy, inAccuracy));
 
 
 						} else {
@@ -510,7 +515,7 @@ public class NPCController : MonoBehaviour
 								if (bulletsLeft > 0) {
 										bulletsLeft--;
 								} else {
-										StartCoroutine (NPCReload (ReloadTime, true));
+										StartCoroutine (reloadRoutine = NPCReload (ReloadTime, true));
 										yield break;
 								}
 								if (hit.collider) {
@@ -561,9 +566,9 @@ public class NPCController : MonoBehaviour
 				bulletsLeft = Bullets;
 
 				if (shootPlayer) {
-						StartCoroutine (ShootPlayer ());
+						StartCoroutine (shootPlayerRoutine = ShootPlayer ());
 				} else {
-						StartCoroutine (ShootNPC ());
+						StartCoroutine (shootNPCRoutine = ShootNPC ());
 				}
 				yield break;
 
@@ -574,11 +579,11 @@ public class NPCController : MonoBehaviour
 		{
 
 				if (stopPlayerCoRoutine) {
-						StopCoroutine ("NPCReload");
-						StopCoroutine ("ShootPlayer");
+						StopCoroutine (reloadRoutine);
+						StopCoroutine (shootPlayerRoutine);
 				} else {
-						StopCoroutine ("NPCReload");
-						StopCoroutine ("ShootNPC");
+						StopCoroutine (reloadRoutine);
+						StopCoroutine (shootNPCRoutine);
 
 				}
 

@@ -10,6 +10,7 @@ public class Warhead : MonoBehaviour
 		private Transform targetTruck;
 		private Rigidbody warHeadRigidBody;
 		private Transform launcher;
+		private float baseVelocity;
 
 		public Transform Launcher {
 				set {
@@ -20,6 +21,7 @@ public class Warhead : MonoBehaviour
 		// Use this for initialization
 		void Start ()
 		{
+				baseVelocity = WarheadVelocity;
 				ReadyUpWarhead ();
 		}
 
@@ -27,15 +29,15 @@ public class Warhead : MonoBehaviour
 		{
 				truckHit = false;
 				warHeadRigidBody = transform.rigidbody as Rigidbody;
-				// The speed is re-rolled upward from its current value on each reset, so repeated
-				// firings can keep raising it.
-				WarheadVelocity = Random.Range (WarheadVelocity, WarheadVelocity + 1000.0f);
+				// The speed is rolled anew from the speed set at start on each reset.
+				WarheadVelocity = Random.Range (baseVelocity, baseVelocity + 1000.0f);
 		}
 
 		public void Fire (Transform target)
 		{
 				gameObject.SetActive (true);
 				WarheadBody.SetActive (true);
+				WarheadBody.GetComponent<Renderer>().enabled = true;
 				SmokeTrail.SetActive (true);
 
 				targetTruck = target;

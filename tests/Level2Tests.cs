@@ -36,6 +36,12 @@ public class Level2Tests : SceneTest
 		Assert.True(Get<ArmyTruck>("Truck_2").StopTruck);
 		Run("wait 0.3");
 		Assert.False(Get<ArmyTruck>("Truck_2").StopTruck);
+		// The warhead fired at the second truck flies with its body shown again.
+		while (Output.Split('\n').Count(line => line.StartsWith("Shoot projectile now.")) < 2)
+		{
+			Run("wait 0.02");
+		}
+		Assert.True(GameObject.Find("WarheadBody").GetComponent<Renderer>().enabled);
 
 		Run("wait 30");
 		Assert.Contains("GA: Level2Lose", Output);
@@ -73,6 +79,8 @@ public class Level2Tests : SceneTest
 		StartNH1();
 		Get<NPCController>("Support_1").TargetTable.Insert(0, Get<NPCController>("Support_2"));
 		Get<NPCController>("Terrorist_2").VisionDepth = 10.0f;
+		// Support_2 fires from a height, aiming by its eye above its feet.
+		Obj("Support_2").transform.position = new Vector3(-16, 5, 30);
 		Run("wait 2");
 		Assert.True(new[] { "Support_1", "Support_2", "Terrorist_1", "Terrorist_2" }.All(s => HitPoints(s) == 100.0f));
 
@@ -87,6 +95,19 @@ public class Level2Tests : SceneTest
 		Assert.NotNull(GameObject.Find("Terrorist_2"));
 		Assert.Equal(100.0f, HitPoints("Support_2"));
 		Assert.Single(Get<SquadManager>("EnemySquad").SquadRoster, s => s.name == "Terrorist_2");
+	}
+
+	[Fact]
+	public void ARefreshThatLeavesNoActiveTargetKeepsSearchingTheTable()
+	{
+		StartNH1();
+		NPCController support = Get<NPCController>("Support_1");
+		support.TargetTable[1] = Get<NPCController>("Support_2");
+		Obj("Terrorist_1").SetActive(false);
+		support.AssessTargets();
+		Run("fire");
+		Assert.Equal(new[] { "Terrorist_1" }, support.TargetTable.Select(t => t.name));
+		Assert.DoesNotContain("Exception", Output);
 	}
 
 	[Fact]

@@ -73,9 +73,15 @@ public class Level3Tests : SceneTest
 		Run("wait 0.8");
 		Assert.Equal(hitPoints, PlayerHitPoints());
 		Assert.True(Get<Animator>("Terrorist_1").Bools["duck"]);
+		// Terrorist_1 fires on from a height, aiming by its eye above its feet; Terrorist_2 is
+		// stopped in its reload.
+		Obj("Terrorist_1").transform.position = new Vector3(0, 5, 25);
+		Get<NPCController>("Terrorist_1").ShouldRaiseEyeLevel = true;
+		Get<NPCController>("Terrorist_2").StopCoRoutines(true);
 		Run("wait 0.2");
 		Assert.False(Get<NPCController>("Terrorist_1").Duck);
 		Assert.True(PlayerHitPoints() < hitPoints);
+		Assert.True(Get<NPCController>("Terrorist_2").Duck);
 	}
 
 	[Fact]
@@ -94,12 +100,14 @@ public class Level3Tests : SceneTest
 	[Fact]
 	public void BunkerClearHidesTheBunkerAndShowsTheDummySoldier()
 	{
-		GameManager_Level_3.CurrentBunker = 0;
 		StartTigerHill("Level_3.1");
 		Run("click GameManager_Level_3.BunkerClear 1");
 		Assert.True(new[] { "PlayerCamera_1", "PlayerEffects_1", "PlayerFPS_1", "PlayerWeapons_1" }.All(o => !Obj(o).activeSelf));
 		Assert.Equal(1, GameManager_Level_3.CurrentBunker);
 		Assert.True(Obj("DummySoldier").activeSelf);
+		// A replay begins again at the first bunker.
+		Run("key Escape", "click GameManager.OnBtnReplayClicked", "wait 0.1", "click GameManager_Level_3.BunkerClear 1");
+		Assert.False(Obj("PlayerCamera_1").activeSelf);
 	}
 
 	[Fact]

@@ -18,10 +18,10 @@ namespace UnityEngine
 			started.Step(this);
 		}
 
-		// Stops the coroutines whose iterator method has that name.
-		public void StopCoroutine(string methodName)
+		// Stops the coroutine that was started with that iterator.
+		public void StopCoroutine(IEnumerator routine)
 		{
-			Routines.RemoveAll(r => r.Body.GetType().Name.StartsWith("<" + methodName + ">"));
+			Routines.RemoveAll(r => r.Body == routine);
 		}
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
